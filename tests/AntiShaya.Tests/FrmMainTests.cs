@@ -31,6 +31,14 @@ namespace AntiShaya.Tests
 			return f;
 		}
 
+		static string LoadedPassword()
+		{
+			using (frmMain next = Start())
+			{
+				return next.txtPass.Text;
+			}
+		}
+
 		static void Raise(Control control, string method, EventArgs e)
 		{
 			typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { e });
@@ -62,10 +70,7 @@ namespace AntiShaya.Tests
 			Assert.EndsWith(" Welcome to AntiShaya", form.panMessages.Text);
 			Assert.Equal("changeme", form.txtPass.Text);
 			File.WriteAllText(ConfigPath, "3\n100\n101\n102\n");
-			using (frmMain next = Start())
-			{
-				Assert.Equal("abc", next.txtPass.Text);
-			}
+			Assert.Equal("abc", LoadedPassword());
 		}
 
 		[Fact]
@@ -74,16 +79,10 @@ namespace AntiShaya.Tests
 			form.txtPass.Text = "secret";
 			form.btnApplyPassword.PerformClick();
 			Assert.EndsWith(" Password changed", form.panMessages.Text);
-			using (frmMain next = Start())
-			{
-				Assert.Equal("secret", next.txtPass.Text);
-			}
+			Assert.Equal("secret", LoadedPassword());
 			form.txtPass.Text = "other";
 			Press(form.txtPass, Keys.Enter);
-			using (frmMain next = Start())
-			{
-				Assert.Equal("other", next.txtPass.Text);
-			}
+			Assert.Equal("other", LoadedPassword());
 		}
 
 		[Fact]
