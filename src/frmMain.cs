@@ -38,6 +38,7 @@ namespace AntiShaya
 		private frmAbout OBJfrmAbout;
 		private string sPassword;
 		private bool bKeyboardIsLocked;
+		private LowLevelKeyboardProcDelegate objLowLevelKeyboardProc;
 		private System.Windows.Forms.Panel _panMain;
 		internal virtual System.Windows.Forms.Panel panMain
 		{
@@ -500,6 +501,7 @@ namespace AntiShaya
 			base.Load += new System.EventHandler(frmMain_Load);
 			sPassword = "changeme";
 			bKeyboardIsLocked = false;
+			objLowLevelKeyboardProc = new LowLevelKeyboardProcDelegate(LowLevelKeyboardProc);
 			InitializeComponent();
 		}
 
@@ -764,7 +766,7 @@ namespace AntiShaya
 		#endregion
 		private int LowLevelKeyboardProc(int nCode, int wParam, ref KBDLLHOOKSTRUCT lParam)
 		{
-			if (bKeyboardIsLocked)
+			if (nCode >= 0 & bKeyboardIsLocked)
 			{
 				bool bReturn = false;
 				switch (wParam)
@@ -789,7 +791,7 @@ namespace AntiShaya
 				}
 				HotKeyPressed();
 			}
-			return 0;
+			return CallNextHookEx(intLLKey, nCode, wParam, ref lParam);
 		}
 		public void LockKeyboard()
 		{
@@ -799,7 +801,8 @@ namespace AntiShaya
 				panInsertPassword.Visible = true;
 				mnuLock.Enabled = false;
 				mnuUnlock.Enabled = true;
-				intLLKey = SetWindowsHookEx(WH_KEYBOARD_LL, new LowLevelKeyboardProcDelegate(LowLevelKeyboardProc), (int) Marshal.GetHINSTANCE(Assembly.GetExecutingAssembly().GetModules()[0]), 0);
+				UnhookWindowsHookEx(intLLKey);
+				intLLKey = SetWindowsHookEx(WH_KEYBOARD_LL, objLowLevelKeyboardProc, (int) Marshal.GetHINSTANCE(Assembly.GetExecutingAssembly().GetModules()[0]), 0);
 				panMessages.Text = Microsoft.VisualBasic.DateAndTime.Now.ToShortTimeString() + " Keyboard is Locked !";
 			}
 		}
@@ -826,7 +829,8 @@ namespace AntiShaya
 				if (panInsertPassword.Visible)
 				{
 					bKeyboardIsLocked = true;
-					intLLKey = SetWindowsHookEx(WH_KEYBOARD_LL, new LowLevelKeyboardProcDelegate(LowLevelKeyboardProc), (int) Marshal.GetHINSTANCE(Assembly.GetExecutingAssembly().GetModules()[0]), 0);
+					UnhookWindowsHookEx(intLLKey);
+					intLLKey = SetWindowsHookEx(WH_KEYBOARD_LL, objLowLevelKeyboardProc, (int) Marshal.GetHINSTANCE(Assembly.GetExecutingAssembly().GetModules()[0]), 0);
 				}
 			}
 			else

@@ -1,35 +1,55 @@
 /* Stand-in for Windows' keyboard-hook calls in user32, for running the keyboard locker under Mono.
-   It keeps the hook procedures the program installs and drops them again; it delivers no keystrokes:
-   the system's keyboard is the host's part. Only the calls the program makes are here. */
+   It keeps the hook procedures the program installs, in the order they were installed, passes a call
+   on down that chain and drops them again; it delivers no keystrokes: the system's keyboard is the
+   host's part. Only the calls the program makes are here. */
 
 #define MAX_HOOKS 64
 
 typedef int (*HOOKPROC)(int nCode, int wParam, void *lParam);
 
-static HOOKPROC hooks[MAX_HOOKS];
+static struct { int handle; HOOKPROC proc; } hooks[MAX_HOOKS];
+static int count, lastHandle, running;
 
-/* Keeps lpfn in the table; returns its handle (slot + 1), or 0 where it cannot keep it. */
+/* Keeps lpfn at the top of the chain; returns its handle (a new number each time), or 0 where it cannot keep it. */
 int SetWindowsHookExA(int idHook, HOOKPROC lpfn, int hMod, int dwThreadId)
 {
-	int i;
-	if (lpfn == 0)
+	if (lpfn == 0 || count == MAX_HOOKS)
 		return 0;
-	for (i = 0; i < MAX_HOOKS; i++)
-	{
-		if (hooks[i] == 0)
-		{
-			hooks[i] = lpfn;
-			return i + 1;
-		}
-	}
-	return 0;
+	hooks[count].handle = ++lastHandle;
+	hooks[count++].proc = lpfn;
+	return lastHandle;
 }
 
 /* Drops a handle it holds and returns nonzero; 0 for one it does not hold. */
 int UnhookWindowsHookEx(int hHook)
 {
-	if (hHook < 1 || hHook > MAX_HOOKS || hooks[hHook - 1] == 0)
-		return 0;
-	hooks[hHook - 1] = 0;
-	return 1;
+	int i;
+	for (i = 0; i < count; i++)
+	{
+		if (hooks[i].handle == hHook)
+		{
+			for (count--; i < count; i++)
+				hooks[i] = hooks[i + 1];
+			return 1;
+		}
+	}
+	return 0;
+}
+
+/* Like Windows, passes the call on from the hook it is running (from hHook where it runs none)
+   to the one installed next before it, and returns that hook's answer; 0 where there is none. */
+int CallNextHookEx(int hHook, int nCode, int wParam, void *lParam)
+{
+	int i, answer, caller = running;
+	for (i = count - 1; i >= 0; i--)
+	{
+		if (hooks[i].handle < (caller ? caller : hHook))
+		{
+			running = hooks[i].handle;
+			answer = hooks[i].proc(nCode, wParam, lParam);
+			running = caller;
+			return answer;
+		}
+	}
+	return 0;
 }

@@ -20,7 +20,7 @@ namespace AntiShaya.Tests
 
 		public void Dispose()
 		{
-			form.Dispose();
+			Release(form);
 			File.Delete(ConfigPath);
 		}
 
@@ -37,6 +37,12 @@ namespace AntiShaya.Tests
 			{
 				return next.txtPass.Text;
 			}
+		}
+
+		static void Release(frmMain f)
+		{
+			f.Dispose();
+			frmMain.UnhookWindowsHookEx((int)typeof(frmMain).GetField("intLLKey", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
 		}
 
 		static void Raise(Control control, string method, EventArgs e)
@@ -127,20 +133,27 @@ namespace AntiShaya.Tests
 		{
 			form.btnLockKeyboard.PerformClick();
 			AssertLockedPrompt(form);
-			using (frmMain other = Start())
-			{
-				other.mnuLock.PerformClick();
-				AssertLockedPrompt(other);
-			}
+			frmMain other = Start();
+			other.mnuLock.PerformClick();
+			AssertLockedPrompt(other);
+			Release(other);
 		}
 
 		[Fact]
-		public void Hook_SwallowsKeysWhileLocked_ExtendedHomeBringsPrompt()
+		public void Hook_SwallowsKeysWhileLockedEvenAfterCollection_ExtendedHomeBringsPrompt()
 		{
 			Assert.Equal(0, Hook(65, 0));
 			form.btnLockKeyboard.PerformClick();
 			Assert.Equal(1, Hook(65, 0));
 			Assert.Equal(1, Hook(36, 0));
+			frmMain.LowLevelKeyboardProcDelegate newer = delegate(int nCode, int wParam, ref frmMain.KBDLLHOOKSTRUCT key) { return 0; };
+			int hNewer = frmMain.SetWindowsHookEx(13, newer, 0, 0);
+			GC.Collect();
+			GC.WaitForPendingFinalizers();
+			frmMain.KBDLLHOOKSTRUCT letter = new frmMain.KBDLLHOOKSTRUCT { vkCode = 65 };
+			Assert.Equal(1, frmMain.CallNextHookEx(hNewer, 0, 256, ref letter));
+			frmMain.UnhookWindowsHookEx(hNewer);
+			GC.KeepAlive(newer);
 			form.txtPassword.Text = "typed";
 			Assert.Equal(0, Hook(36, 1));
 			Assert.True(form.panInsertPassword.Visible);
