@@ -8,7 +8,7 @@
 typedef int (*HOOKPROC)(int nCode, int wParam, void *lParam);
 
 static struct { int handle; HOOKPROC proc; } hooks[MAX_HOOKS];
-static int count, lastHandle, running;
+static int count, lastHandle;
 
 /* Keeps lpfn at the top of the chain; returns its handle (a new number each time), or 0 where it cannot keep it. */
 int SetWindowsHookExA(int idHook, HOOKPROC lpfn, int hMod, int dwThreadId)
@@ -36,20 +36,14 @@ int UnhookWindowsHookEx(int hHook)
 	return 0;
 }
 
-/* Like Windows, passes the call on from the hook it is running (from hHook where it runs none)
-   to the one installed next before it, and returns that hook's answer; 0 where there is none. */
+/* Passes the call on to the hook installed next before hHook and returns its answer; 0 where there is none. */
 int CallNextHookEx(int hHook, int nCode, int wParam, void *lParam)
 {
-	int i, answer, caller = running;
+	int i;
 	for (i = count - 1; i >= 0; i--)
 	{
-		if (hooks[i].handle < (caller ? caller : hHook))
-		{
-			running = hooks[i].handle;
-			answer = hooks[i].proc(nCode, wParam, lParam);
-			running = caller;
-			return answer;
-		}
+		if (hooks[i].handle < hHook)
+			return hooks[i].proc(nCode, wParam, lParam);
 	}
 	return 0;
 }
