@@ -932,7 +932,7 @@ namespace AntiShaya
 			swConfig.WriteLine(rndrnd);
 			for (y = 0; y <= (sPassword.Length - 1); y++)
 			{
-				swConfig.WriteLine(((int) Microsoft.VisualBasic.Strings.Asc(sPassword[y])) + rndrnd);
+				swConfig.WriteLine(Microsoft.VisualBasic.Strings.Asc(sPassword[y]) + rndrnd);
 			}
 			swConfig.Close();
 		}
