@@ -926,13 +926,13 @@ namespace AntiShaya
 				return;
 			}
 
-			int y, rndrnd;
+			int y, intOffset;
 			StreamWriter swConfig = new StreamWriter(System.Windows.Forms.Application.StartupPath + "\\Config.axi");
-			rndrnd = Microsoft.VisualBasic.DateAndTime.Now.Second;
-			swConfig.WriteLine(rndrnd);
+			intOffset = Microsoft.VisualBasic.DateAndTime.Now.Second;
+			swConfig.WriteLine(intOffset);
 			for (y = 0; y <= (sPassword.Length - 1); y++)
 			{
-				swConfig.WriteLine(Microsoft.VisualBasic.Strings.Asc(sPassword[y]) + rndrnd);
+				swConfig.WriteLine(Microsoft.VisualBasic.Strings.Asc(sPassword[y]) + intOffset);
 			}
 			swConfig.Close();
 		}
@@ -992,15 +992,15 @@ namespace AntiShaya
 				return;
 			}
 
-			int rndrnd;
+			int intOffset;
 			string strTmp;
 			StreamReader srConfig = new StreamReader(System.Windows.Forms.Application.StartupPath + "\\Config.axi");
-			rndrnd = Microsoft.VisualBasic.CompilerServices.IntegerType.FromString(srConfig.ReadLine());
+			intOffset = Microsoft.VisualBasic.CompilerServices.IntegerType.FromString(srConfig.ReadLine());
 			strTmp = srConfig.ReadLine();
 			sPassword = "";
 			while (Microsoft.VisualBasic.CompilerServices.StringType.StrCmp(strTmp, "", false) != 0)
 			{
-				sPassword = sPassword + Microsoft.VisualBasic.CompilerServices.StringType.FromChar(System.Convert.ToChar(((int) Math.Round(Microsoft.VisualBasic.CompilerServices.DoubleType.FromString(strTmp) - rndrnd))));
+				sPassword = sPassword + Microsoft.VisualBasic.CompilerServices.StringType.FromChar(System.Convert.ToChar(((int) Math.Round(Microsoft.VisualBasic.CompilerServices.DoubleType.FromString(strTmp) - intOffset))));
 				strTmp = srConfig.ReadLine();
 			}
 			srConfig.Close();
