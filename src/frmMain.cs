@@ -151,20 +151,20 @@ namespace AntiShaya
 				}
 			}
 		}
-		private System.Windows.Forms.ContextMenu _ContextMenu;
-		internal virtual System.Windows.Forms.ContextMenu ContextMenu
+		private System.Windows.Forms.ContextMenu _mnuTray;
+		internal virtual System.Windows.Forms.ContextMenu mnuTray
 		{
 			get
 			{
-				return this._ContextMenu;
+				return this._mnuTray;
 			}
 			set
 			{
-				if (this._ContextMenu != null)
+				if (this._mnuTray != null)
 				{
 				}
-				this._ContextMenu = value;
-				if (this._ContextMenu != null)
+				this._mnuTray = value;
+				if (this._mnuTray != null)
 				{
 				}
 			}
@@ -532,7 +532,7 @@ namespace AntiShaya
 			this.panMessages = new System.Windows.Forms.StatusBarPanel();
 			this.picBackground = new System.Windows.Forms.PictureBox();
 			this.NotifyIcon = new System.Windows.Forms.NotifyIcon(this.components);
-			this.ContextMenu = new System.Windows.Forms.ContextMenu();
+			this.mnuTray = new System.Windows.Forms.ContextMenu();
 			this.mnuRestore = new System.Windows.Forms.MenuItem();
 			this.MenuItem2 = new System.Windows.Forms.MenuItem();
 			this.mnuLock = new System.Windows.Forms.MenuItem();
@@ -592,13 +592,13 @@ namespace AntiShaya
 			//
 			//NotifyIcon
 			//
-			this.NotifyIcon.ContextMenu = this.ContextMenu;
+			this.NotifyIcon.ContextMenu = this.mnuTray;
 			this.NotifyIcon.Text = "Anti-Shaya";
 			this.NotifyIcon.Visible = true;
 			//
-			//ContextMenu
+			//mnuTray
 			//
-			this.ContextMenu.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {this.mnuRestore, this.MenuItem2, this.mnuLock, this.mnuUnlock, this.MenuItem3, this.mnuExit});
+			this.mnuTray.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {this.mnuRestore, this.MenuItem2, this.mnuLock, this.mnuUnlock, this.MenuItem3, this.mnuExit});
 			//
 			//mnuRestore
 			//
@@ -712,7 +712,7 @@ namespace AntiShaya
 			//
 			//panMain
 			//
-			this.panMain.ContextMenu = this.ContextMenu;
+			this.panMain.ContextMenu = this.mnuTray;
 			this.panMain.Controls.Add(this.picCatSmallLogo);
 			this.panMain.Controls.Add(this.btnApplyPassword);
 			this.panMain.Controls.Add(this.txtPass);
