@@ -55,9 +55,9 @@ namespace AntiShaya.Tests
 			Raise(control, "OnKeyDown", new KeyEventArgs(key));
 		}
 
-		int Hook(int vkCode, int flags)
+		int Hook(Keys key, int flags)
 		{
-			object[] args = { 0, 256, new frmMain.KBDLLHOOKSTRUCT { vkCode = vkCode, flags = flags } };
+			object[] args = { 0, 256, new frmMain.KBDLLHOOKSTRUCT { vkCode = (int)key, flags = flags } };
 			return (int)typeof(frmMain).GetMethod("LowLevelKeyboardProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, args);
 		}
 
@@ -142,23 +142,23 @@ namespace AntiShaya.Tests
 		[Fact]
 		public void Hook_SwallowsKeysWhileLockedEvenAfterCollection_ExtendedHomeBringsPrompt()
 		{
-			Assert.Equal(0, Hook(65, 0));
+			Assert.Equal(0, Hook(Keys.A, 0));
 			form.btnLockKeyboard.PerformClick();
-			Assert.Equal(1, Hook(65, 0));
-			Assert.Equal(1, Hook(36, 0));
+			Assert.Equal(1, Hook(Keys.A, 0));
+			Assert.Equal(1, Hook(Keys.Home, 0));
 			frmMain.LowLevelKeyboardProcDelegate newer = delegate(int nCode, int wParam, ref frmMain.KBDLLHOOKSTRUCT key) { return 0; };
 			int hNewer = frmMain.SetWindowsHookEx(13, newer, 0, 0);
 			GC.Collect();
 			GC.WaitForPendingFinalizers();
-			frmMain.KBDLLHOOKSTRUCT letter = new frmMain.KBDLLHOOKSTRUCT { vkCode = 65 };
+			frmMain.KBDLLHOOKSTRUCT letter = new frmMain.KBDLLHOOKSTRUCT { vkCode = (int)Keys.A };
 			Assert.Equal(1, frmMain.CallNextHookEx(hNewer, 0, 256, ref letter));
 			frmMain.UnhookWindowsHookEx(hNewer);
 			GC.KeepAlive(newer);
 			form.txtPassword.Text = "typed";
-			Assert.Equal(0, Hook(36, 1));
+			Assert.Equal(0, Hook(Keys.Home, 1));
 			Assert.True(form.panInsertPassword.Visible);
 			Assert.Equal("", form.txtPassword.Text);
-			Assert.Equal(0, Hook(65, 0));
+			Assert.Equal(0, Hook(Keys.A, 0));
 		}
 
 		[Fact]
@@ -183,13 +183,13 @@ namespace AntiShaya.Tests
 		{
 			form.btnLockKeyboard.PerformClick();
 			form.mnuRestore.PerformClick();
-			Assert.Equal(0, Hook(65, 0));
+			Assert.Equal(0, Hook(Keys.A, 0));
 			form.mnuLock.PerformClick();
 			form.txtPassword.Text = "typed";
 			form.mnuUnlock.PerformClick();
 			Assert.True(form.panInsertPassword.Visible);
 			Assert.Equal("", form.txtPassword.Text);
-			Assert.Equal(0, Hook(65, 0));
+			Assert.Equal(0, Hook(Keys.A, 0));
 		}
 
 		[Fact]
